@@ -1,0 +1,6 @@
+namespace Constants
+{
+    public delegate void BasicDelegate();
+
+    public delegate void IntDelegate(int value);
+}
