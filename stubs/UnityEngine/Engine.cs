@@ -18,6 +18,7 @@ namespace UnityEngine
 		internal static readonly List<GameObject> _objects = new List<GameObject>();
 		internal static bool _building;
 		internal static string _pendingScene, _sceneName;
+		static int _frames;
 		static readonly List<GameObject> _toDestroy = new List<GameObject>();
 		static readonly Dictionary<(Type, string), MethodInfo> _methods = new Dictionary<(Type, string), MethodInfo>();
 		static HashSet<(Collider2D, Collider2D)> _overlaps = new HashSet<(Collider2D, Collider2D)>();
@@ -30,6 +31,7 @@ namespace UnityEngine
 			_overlaps.Clear();
 			_pendingScene = null;
 			QuitRequested = false;
+			_frames = 0;
 			Time.time = 0f;
 			Input._keys.Clear();
 			Input._mouseDown = false;
@@ -59,7 +61,7 @@ namespace UnityEngine
 		public static void Frame(Action input = null)
 		{
 			Time.deltaTime = 1f / 60f;
-			Time.time += Time.deltaTime;
+			Time.time = ++_frames / 60f;
 			foreach (Behaviour b in Live(typeof(Behaviour)))
 				if (!b._started && b.enabled)
 				{
