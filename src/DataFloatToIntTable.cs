@@ -36,8 +36,8 @@ public class DataFloatToIntTable : ScriptableObject
             }
         }
         TPDebug.LogWarning(string.Format("No entry found for value '{0}' => using the last value of the list.",val),this);
-        // Past the end, the last two thresholds are returned; with fewer than three entries the
-        // lower bound is 0.
-        return new Vector2(Table.Count - 2 > 0 ? Table[Table.Count - 2].ValueThreshold : 0f,Table.Count > 0 ? Table[Table.Count - 1].ValueThreshold : 0f);
+        // Past the end, the last two thresholds are returned; with a single entry the lower bound
+        // is 0.
+        return new Vector2(Table.Count - 2 >= 0 ? Table[Table.Count - 2].ValueThreshold : 0f,Table.Count > 0 ? Table[Table.Count - 1].ValueThreshold : 0f);
     }
 }

@@ -83,6 +83,8 @@ public class Logic : TPSingleton<Logic> {
 	protected override void Update () {
 		base.Update();
 
+		timeElapsed += Time.deltaTime;
+
 		if(Input.GetKey("escape")) {
 			Application.Quit();
 		}

@@ -268,9 +268,9 @@ public class Mine : TPBehavior {
 	}
 
 	public void UnlockIfPossible() {
-		// Spends the base cost, not the discounted UnlockCost, and checks neither predecessor
-		// order nor _IsUnlockable.
-		if(_isUnlocked || !ResourcesManager.Get().RemoveToResourceQuantityIfPossible("A", _unlockCost)) {
+		// Spends the discounted UnlockCost the HUD shows, and checks neither predecessor order nor
+		// _IsUnlockable.
+		if(_isUnlocked || !ResourcesManager.Get().RemoveToResourceQuantityIfPossible("A", UnlockCost)) {
 			return;
 		}
 		
