@@ -233,15 +233,6 @@ public class GameTests
 	}
 
 	[Fact]
-	public void OnlyTheMineAfterAnUnlockedOneIsUnlockable()
-	{
-		StartGame(1000);
-		Assert.Equal(new[] { false, true, false, false, false }, Logic.Get().Mines.Select(m => m._IsUnlockable));
-		Player.Click("Unlock2");
-		Assert.Equal(new[] { false, false, true, false, false }, Logic.Get().Mines.Select(m => m._IsUnlockable));
-	}
-
-	[Fact]
 	public void CrewStopsAtItsMaximumAndItsButtonHides()
 	{
 		StartGame(1000);

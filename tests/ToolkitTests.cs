@@ -61,17 +61,7 @@ public class ToolkitTests
 	}
 
 	[Fact]
-	public void PositionAnimSwingsBetweenItsStartAndTheOffset()
-	{
-		TPPositionAnim anim = MakePositionAnim(false, 0f);
-		Assert.Equal(1f, XAfter(anim, 30), 3);
-		Assert.Equal(2f, XAfter(anim, 30), 3);
-		Assert.Equal(1f, XAfter(anim, 30), 3);
-		Assert.Equal(0f, XAfter(anim, 30), 3);
-	}
-
-	[Fact]
-	public void TimeOffsetShiftsOnlyTheFirstLeg()
+	public void PositionAnimSwingsBetweenStartAndOffsetAndItsTimeOffsetShiftsOnlyTheFirstLeg()
 	{
 		TPPositionAnim anim = MakePositionAnim(false, 0.5f);
 		Assert.Equal(1.5f, XAfter(anim, 15), 3);
