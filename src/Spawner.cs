@@ -99,9 +99,9 @@ public class Spawner : TPBehavior
         // when food falls short.
         if (!ResourcesManager.Get(false).RemoveToResourceQuantityIfPossible("A", _MinionCost))
         { return; }
-        // The next cost grows from the raw field, not the halved displayed cost, and is floored:
-        // 10 becomes 12 at a 1.2 multiplier.
-        _MinionCost = Mathf.FloorToInt(_minionCost*_minionCostMult);
+        // The next cost grows from the raw field, not the halved displayed cost, and is floored
+        // but at least one more: 10 becomes 12 and 1 becomes 2 at a 1.2 multiplier.
+        _MinionCost = Mathf.Max(_minionCost + 1, Mathf.FloorToInt(_minionCost*_minionCostMult));
         GiveBirth();
     }
 

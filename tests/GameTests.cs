@@ -77,6 +77,9 @@ public class GameTests
 		Assert.Equal(1, Logic.Get().Spawner._NbIdlingMinions);
 		Vector3 offset = Player.Find("Minion(Clone)").transform.position - Player.Find("Spawner").transform.position;
 		Assert.InRange(offset.x * offset.x + offset.y * offset.y, 0f, 1.2f * 1.2f);
+		Logic.Get().Spawner._MinionCost = 1;
+		Player.Click("Spawner");
+		Assert.Equal("2", Text("MinionCost"));
 	}
 
 	[Fact]

@@ -78,6 +78,8 @@ namespace UnityEngine
 
 		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
 
+		public static int Max(int a, int b) { return Math.Max(a, b); }
+
 		public static float Abs(float f) { return Math.Abs(f); }
 
 		public static float Sin(float f) { return (float)Math.Sin(f); }
