@@ -307,8 +307,8 @@ public class Mine : TPBehavior {
 		if(_upgradeSfx != null) {
 			_upgradeSfx.Play();
 		}
-		// Rounded down, so with 1.2 a cost of 1 stays 1 and 5 becomes 6.
-		_NbMinionsNeededUpgradeCost = Mathf.FloorToInt(_NbMinionsNeededUpgradeCost * _nbMinionsNeededUpgradeCostMult);
+		// Rounded down but at least one more, so with 1.2 a cost of 1 becomes 2 and 5 becomes 6.
+		_NbMinionsNeededUpgradeCost = Mathf.Max(_NbMinionsNeededUpgradeCost + 1, Mathf.FloorToInt(_NbMinionsNeededUpgradeCost * _nbMinionsNeededUpgradeCostMult));
 
 		_NbMinionsNeeded++;
 	}
