@@ -9,6 +9,7 @@ public abstract class TPTimedRangedAnim : TPBehavior
     protected bool _isGoingToB { get; private set; }
     protected float _startTime { get; private set; }
     protected float _elapsedTime01 { get; private set; }
+    protected bool _isPlaying { get; private set; }
 
     public bool IsInitiallyPlaying = true;
     public bool IsSmooth;
@@ -41,6 +42,9 @@ public abstract class TPTimedRangedAnim : TPBehavior
     {
         base.Update();
 
+        if (!_isPlaying)
+        { return; }
+
         //We set the elapsed time ratio from 0 to 1.
         _elapsedTime01 = Mathf.Clamp01((Time.time - _startTime)/Duration + TimeOffset);
 
@@ -55,6 +59,7 @@ public abstract class TPTimedRangedAnim : TPBehavior
     public void StartAnim(bool init = false)
     {
         _startTime = Time.time;
+        _isPlaying = true;
 
         if (init)
         { _isGoingToB = true; }

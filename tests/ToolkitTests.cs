@@ -25,7 +25,7 @@ public class ToolkitTests
 		public StringTable(params float[] thresholds) { Table = thresholds.Select(t => new DataFloatToString { ValueThreshold = t, StringValue = "s" + t }).ToList(); }
 	}
 
-	static TPPositionAnim MakePositionAnim(bool smooth, float timeOffset)
+	static TPPositionAnim MakePositionAnim(bool smooth, float timeOffset, bool playing = true)
 	{
 		Engine.Reset();
 		GameObject go = new GameObject("Anim");
@@ -34,6 +34,7 @@ public class ToolkitTests
 		anim.posBOffset = new Vector3(2f, 0f, 0f);
 		anim.IsSmooth = smooth;
 		anim.TimeOffset = timeOffset;
+		anim.IsInitiallyPlaying = playing;
 		go.SetActive(true);
 		return anim;
 	}
@@ -68,6 +69,9 @@ public class ToolkitTests
 		Assert.Equal(2f, XAfter(anim, 15), 3);
 		Assert.Equal(1.5f, XAfter(anim, 15), 3);
 		Assert.Equal(0f, XAfter(anim, 45), 3);
+		TPPositionAnim still = MakePositionAnim(false, 0f, false);
+		still.transform.position = new Vector3(1f, 0f, 0f);
+		Assert.Equal(1f, XAfter(still, 15));
 	}
 
 	[Fact]
