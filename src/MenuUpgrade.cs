@@ -75,6 +75,7 @@ public class MenuUpgrade : MonoBehaviour {
 
 			TestManager.refe.UpgradeMenuOpened = true;
 
+			this.DestroyItems();
 			this.BuildMenu();
 			
 			this.GetComponent<AudioSource>().Play();
@@ -118,8 +119,8 @@ public class MenuUpgrade : MonoBehaviour {
 	public void CloseMenu() {
 		if(TestManager.refe.UpgradeMenuOpened) {
             // Rows are destroyed only once the slide-out ends, so they stay visible while the menu
-            // moves.
-            this.transform.DOLocalMoveY(1200.0f, 0.3f).SetEase(Ease.OutQuart).OnComplete(()=> this.DestroyItems());
+            // moves, and not when the menu has opened again by then.
+            this.transform.DOLocalMoveY(1200.0f, 0.3f).SetEase(Ease.OutQuart).OnComplete(()=> { if(!TestManager.refe.UpgradeMenuOpened) this.DestroyItems(); });
 			
             this._overlayTweener.PlayReverse();
 
