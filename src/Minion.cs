@@ -364,7 +364,7 @@ public class Minion : TPBehavior {
 		_foodRenderer.transform.parent = _foodParent;
 		_foodRenderer.transform.localPosition = new Vector3(0, 0.38f,-0.02f);
 		_foodRenderer.transform.localScale = new Vector3(1, 1,1);
-		_foodRenderer.transform.rotation = new Quaternion(0,0,0,0);
+		_foodRenderer.transform.rotation = Quaternion.identity;
 		_foodRenderer.enabled = false;
 		
 	}
