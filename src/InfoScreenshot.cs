@@ -16,11 +16,16 @@ public class InfoScreenshot : MonoBehaviour
 	
 	}
 
+	Tween hideCall;
+
 	public void show()
 	{
 		gameObject.SetActive(true);
-		// Each call schedules its own hide; earlier timers are never cancelled.
-		DOVirtual.DelayedCall(2, hide);
+		// A new call cancels the earlier timer, so the panel stays 2 s after the last one.
+		if (hideCall != null) {
+			hideCall.Kill();
+		}
+		hideCall = DOVirtual.DelayedCall(2, hide);
 	}
 
 	public void hide()

@@ -15,7 +15,7 @@ namespace DG.Tweening
 		readonly Action _read;
 		readonly Action<float> _apply;
 		float _delay, _elapsed;
-		bool _started;
+		bool _started, _killed;
 		Ease _ease;
 		Action _onStart, _onComplete;
 
@@ -37,10 +37,12 @@ namespace DG.Tweening
 
 		public Tween OnComplete(Action action) { _onComplete = action; return this; }
 
-		// True once the tween is over, or its target is destroyed.
+		public void Kill() { _killed = true; }
+
+		// True once the tween is over, killed, or its target is destroyed.
 		internal bool Step(float deltaTime)
 		{
-			if ((object)_target != null && _target == null)
+			if (_killed || ((object)_target != null && _target == null))
 				return true;
 			_elapsed += deltaTime;
 			if (_elapsed < _delay)
