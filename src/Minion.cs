@@ -372,9 +372,9 @@ public class Minion : TPBehavior {
 	//  Debug  //
 	/////////////
 	
-	[System.Serializable] public class SpawnerDebug {};
+	[System.Serializable] public class MinionDebug {};
 
-	public SpawnerDebug CustomDebug;
+	public MinionDebug CustomDebug;
 
 	protected override void DebugInputs ()
 	{
