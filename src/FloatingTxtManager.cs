@@ -25,11 +25,11 @@ public class FloatingTxtManager : MonoBehaviour {
 	/// <param name="t"> Transform to use as a starting point to show the text. </param>
     public void show(int val, Transform t) {
     	// Viewport coordinates run from 0 to 1, so subtracting 0.5 centres them on the UI root.
-    	Vector3 scale = Camera.main.WorldToViewportPoint(t.position);
+    	Vector3 position = Camera.main.WorldToViewportPoint(t.position);
     	// With a manual width of 1920, viewport x 0.75 gives 480, plus up to 40 of random sideways
     	// jitter; y starts 40 higher.
-    	scale = new Vector3((scale.x - 0.5f) * uiroot.manualWidth + UnityEngine.Random.Range(-40f, 40f), (scale.y - 0.5f) * uiroot.manualHeight + 40f, 0.0f);
-    	this.transform.localPosition = scale;
+    	position = new Vector3((position.x - 0.5f) * uiroot.manualWidth + UnityEngine.Random.Range(-40f, 40f), (position.y - 0.5f) * uiroot.manualHeight + 40f, 0.0f);
+    	this.transform.localPosition = position;
 
     	// Only positive values get a "+", so zero shows as plain "0".
     	if (val > 0) {
