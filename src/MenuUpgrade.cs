@@ -98,7 +98,7 @@ public class MenuUpgrade : MonoBehaviour {
 			item.desc.text = upgrades[i].desc;
 			item.price.text = "" + upgrades[i].price;
 			item.button.GetComponent<ButtonUpgrade>().idUpgrade = upgrades[i].id;
-			item.button.GetComponent<ButtonUpgrade>().menuUpgrade = this.GetComponent<MenuUpgrade>();
+			item.button.GetComponent<ButtonUpgrade>().menuUpgrade = this;
 			// Upgrades the snapshot food cannot pay for show greyed out and can't be pressed.
 			if (upgrades[i].price > TestManager.refe.food) {
 				item.button.isEnabled = false;
@@ -107,7 +107,7 @@ public class MenuUpgrade : MonoBehaviour {
 			item.icon.spriteName = upgrades[i].icon;
 		}
 		// One locked placeholder always closes the list.
-		GameObject newLocked = NGUITools.AddChild(grid,itemLocked);
+		NGUITools.AddChild(grid,itemLocked);
 
 		this.grid.GetComponent<UIGrid>().Reposition();
 		this.totalFood.text= "" + TestManager.refe.food;
@@ -134,7 +134,7 @@ public class MenuUpgrade : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Destroys the itemsfrom the UI menu.
+	/// Destroys the items from the UI menu.
 	/// </summary>
 	public void DestroyItems() {
 		
