@@ -256,8 +256,8 @@ public class Minion : TPBehavior {
 
 	public static float GetDepthFromHeight(float height) {
 		float worldHeight = 7.2f;
-		// Example: height 7.2 gives depth 0 and height 0 gives -7.2, so the scale factor is 1.
-		return -(worldHeight - height) * 1;
+		// Example: height 7.2 gives depth 0 and height 0 gives -7.2.
+		return -(worldHeight - height);
 	}
 	
 	///////////////
